@@ -3,6 +3,7 @@ using System.Web;
 using System.Xml;
 using System.Data.OleDb;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
@@ -604,10 +605,8 @@ namespace FacturaElectronica
                             }
                             if (nodoRowValue != null)
                             {
-                                // "E-" is removed before parsing, so an exponent value such as
-                                // "1.5E-05" becomes "1,505", not a tiny number. Scientific
-                                // notation is thus not handled as such.
-                                Gravamen.Valor= decimal.Parse (nodoRowValue.Value.Replace(".", ",").Replace("E-", ""));
+                                // An exponent value such as "1.5E-05" is read in scientific notation.
+                                Gravamen.Valor= decimal.Parse (nodoRowValue.Value.Replace(".", ","), NumberStyles.Number | NumberStyles.AllowExponent);
                             }
                             Factura.Gravamenes.Add(Gravamen);
                             
@@ -999,9 +998,8 @@ namespace FacturaElectronica
                             Factura.TipoFactura = ObtenerTipoFactura("N", nodoTipoFactura.Value);
                         }
                     }
-                    // Unlike the other attributes this one is not null-checked; a header without
-                    // SUMA_GRAVAMENES throws here.
-                    if (nodoSumaGravamenes.Value == "S")
+                    // A header without SUMA_GRAVAMENES has no levies to add.
+                    if (nodoSumaGravamenes != null && nodoSumaGravamenes.Value == "S")
                     {
                         Factura.TieneGravamenes = true;
                     }
@@ -1037,7 +1035,7 @@ namespace FacturaElectronica
             TipoFactura.ID = ID;
             TipoFactura.Letra = ID;
             TipoFactura.Nombre = "Factura";
-            // Defaults hold for unknown IDs; M types never set this field, so they keep "NUESTRO".
+            // Defaults hold for unknown IDs; M invoices and debit notes keep "NUESTRO".
             TipoFactura.NuestroVuestroFavor = "NUESTRO";
 
             if (miPyme == "S")
@@ -1088,13 +1086,12 @@ namespace FacturaElectronica
                         TipoFactura.NuestroVuestroFavor = "VUESTRO";
                         break;
                     case "NCC":
-                        // NCC gives the same code in both sets, unlike the other types.
                         TipoFactura.Letra = "C";
                         TipoFactura.Nombre = "Nota de Credito";
-                        TipoFactura.Codigo = "013";
+                        TipoFactura.Codigo = "213";
                         TipoFactura.NuestroVuestroFavor = "VUESTRO";
                         break;
-                    // M types use the same code for invoice, credit and debit note, in both sets.
+                    // M types use the standard codes in both sets.
                     case "M":
                         TipoFactura.Letra = "M";
                         TipoFactura.Nombre = "Factura";
@@ -1103,12 +1100,13 @@ namespace FacturaElectronica
                     case "NCM":
                         TipoFactura.Letra = "M";
                         TipoFactura.Nombre = "Nota de Credito";
-                        TipoFactura.Codigo = "051";
+                        TipoFactura.Codigo = "053";
+                        TipoFactura.NuestroVuestroFavor = "VUESTRO";
                         break;
                     case "NDM":
                         TipoFactura.Letra = "M";
                         TipoFactura.Nombre = "Nota de Debito";
-                        TipoFactura.Codigo = "051";
+                        TipoFactura.Codigo = "052";
                         break;
                 }
             }else
@@ -1172,12 +1170,13 @@ namespace FacturaElectronica
                     case "NCM":
                         TipoFactura.Letra = "M";
                         TipoFactura.Nombre = "Nota de Credito";
-                        TipoFactura.Codigo = "051";
+                        TipoFactura.Codigo = "053";
+                        TipoFactura.NuestroVuestroFavor = "VUESTRO";
                         break;
                     case "NDM":
                         TipoFactura.Letra = "M";
                         TipoFactura.Nombre = "Nota de Debito";
-                        TipoFactura.Codigo = "051";
+                        TipoFactura.Codigo = "052";
                         break;
                 }
             }

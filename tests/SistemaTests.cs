@@ -79,6 +79,9 @@ namespace FacturaElectronica.Tests
         [InlineData("S", "NCA", "A", "Nota de Credito", "203", "VUESTRO")]
         [InlineData("N", "B", "B", "Factura", "06", "NUESTRO")]
         [InlineData("S", "Z", "Z", "Factura", null, "NUESTRO")]
+        [InlineData("S", "NCC", "C", "Nota de Credito", "213", "VUESTRO")]
+        [InlineData("N", "NCM", "M", "Nota de Credito", "053", "VUESTRO")]
+        [InlineData("S", "NDM", "M", "Nota de Debito", "052", "NUESTRO")]
         public void ObtenerTipoFactura_DaLetraNombreCodigoYFavor(string MiPyme, string ID, string Letra, string Nombre, string Codigo, string Favor)
         {
             TipoFactura Tipo = Sistema.getInstancia.ObtenerTipoFactura(MiPyme, ID);
@@ -105,6 +108,17 @@ namespace FacturaElectronica.Tests
                 Assert.Equal((decimal)GravadoConIVA, Factura.TotalGravadoConIVA);
                 Gasto Sellado = Assert.Single(Factura.GastosNoGravados);
                 Assert.Equal((35.999m, 1234), (Sellado.ValorConcepto, Sellado.Nro));
+            }
+        }
+
+        [Fact]
+        public void LeerGravamenes_LeeLaNotacionCientifica()
+        {
+            using (Carpeta Carpeta = new Carpeta(false))
+            {
+                Carpeta.Escribir("grvfac.xml", "GRVVALOR=\"1.5E-05\"");
+
+                Assert.Equal(0.000015m, Assert.Single(Sistema.getInstancia.ObtenerFactura().Gravamenes).Valor);
             }
         }
 
@@ -142,11 +156,12 @@ namespace FacturaElectronica.Tests
         {
             using (Carpeta Carpeta = new Carpeta(false))
             {
-                Carpeta.Escribir("impresion_factura.xml", "FACTURA_TOTAL=\"10.5\" SUMA_GRAVAMENES=\"N\"");
+                Carpeta.Escribir("impresion_factura.xml", "FACTURA_TOTAL=\"10.5\"");
 
                 Factura Factura = Sistema.getInstancia.ObtenerFactura();
 
                 Assert.Equal(10.5m, Factura.SaldoFavor);
+                Assert.False(Factura.TieneGravamenes);
                 Assert.Null(Factura.TipoFactura);
                 Assert.Empty(Factura.DatosFactura);
                 Assert.Empty(Factura.GastosGravados);
