@@ -9,7 +9,7 @@ namespace FacturaElectronica
     public class ReciboAdelanto
     {
         private string Numero_Recibo;
-        private string Descripci贸n;
+        private string Descripción;
         /// <summary>
         /// Valor is kept as text while Valor_Saldo is a decimal, so comparing or subtracting them
         /// needs parsing first.
@@ -25,8 +25,8 @@ namespace FacturaElectronica
         }
         public string Descripcion
         {
-            get { return Descripci贸n; }
-            set { Descripci贸n = value; }
+            get { return Descripción; }
+            set { Descripción = value; }
         }
         public string Valor
         {
