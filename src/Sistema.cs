@@ -189,11 +189,9 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
                 XmlNode nodoenlazado;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     // If several "data" children exist, the last one wins.
                     if (nodo.LocalName == "data")
                         Data = nodo;
@@ -202,9 +200,8 @@ namespace FacturaElectronica
                 nodoenlazado = null;
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             nodoenlazado = nodo;
@@ -248,11 +245,9 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
                 XmlNode nodoenlazado;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
@@ -260,9 +255,8 @@ namespace FacturaElectronica
                 nodoenlazado = null;
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             // Only the last "row" is kept; earlier rows are read over.
@@ -345,12 +339,10 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
                 XmlNode nodoenlazado;
                 
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
@@ -358,9 +350,8 @@ namespace FacturaElectronica
                 nodoenlazado = null;
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             // A multi-row file keeps only the last row as the header.
@@ -486,18 +477,15 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             ReciboAdelanto Recibo = new ReciboAdelanto();                            
@@ -581,19 +569,16 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
               
-                XmlNode nodo;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
 
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             Gravamen Gravamen = new Gravamen();
@@ -634,19 +619,16 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
 
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             DatoFactura Datos = new DatoFactura();
@@ -692,19 +674,16 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
 
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             Gasto Gasto = new Gasto();
@@ -831,10 +810,8 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodo;
-                foreach (XmlNode item in Raiz.ChildNodes)
+                foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
-                    nodo = (XmlNode)item;
                     if (nodo.LocalName == "data")
                         Data = nodo;
                 }
@@ -842,9 +819,8 @@ namespace FacturaElectronica
                 XmlNode nodoenlazado = null;
                 if (Data != null)
                 {
-                    foreach (XmlNode item in Data.ChildNodes)
+                    foreach (XmlNode nodo in Data.ChildNodes)
                     {
-                        nodo = (XmlNode)item;
                         if (nodo.LocalName == "row")
                         {
                             nodoenlazado = nodo;
