@@ -189,7 +189,6 @@ namespace FacturaElectronica
                 XmlNode Raiz = Documento.SelectSingleNode("xml");
                 XmlNode Data = null;
 
-                XmlNode nodoenlazado;
                 foreach (XmlNode nodo in Raiz.ChildNodes)
                 {
                     // If several "data" children exist, the last one wins.
@@ -197,19 +196,17 @@ namespace FacturaElectronica
                         Data = nodo;
                 }
 
-                nodoenlazado = null;
                 if (Data != null)
                 {
                     foreach (XmlNode nodo in Data.ChildNodes)
                     {
                         if (nodo.LocalName == "row")
                         {
-                            nodoenlazado = nodo;
                             // Each "row" becomes one cheque line; a row with none of these
                             // attributes still adds an empty item.
-                            XmlNode nodoChequeNumero = nodoenlazado.Attributes.GetNamedItem("CHKNRO");
-                            XmlNode nodoChequeBanco = nodoenlazado.Attributes.GetNamedItem("CHKBAN");
-                            XmlNode nodoChequeValor = nodoenlazado.Attributes.GetNamedItem("CHKVLR");
+                            XmlNode nodoChequeNumero = nodo.Attributes.GetNamedItem("CHKNRO");
+                            XmlNode nodoChequeBanco = nodo.Attributes.GetNamedItem("CHKBAN");
+                            XmlNode nodoChequeValor = nodo.Attributes.GetNamedItem("CHKVLR");
                             ItemRecibo ItemRecibo = new ItemRecibo();
                             if (nodoChequeNumero != null)
                             {
