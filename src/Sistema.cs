@@ -527,8 +527,7 @@ namespace FacturaElectronica
                                             partes[1] = partes[1].Substring(0, 2);
                                         }
                                     }
-                                    string userinput = String.Format("{0},{1}", partes[0], partes[1]);
-                                    Recibo.Valor =  userinput;
+                                    Recibo.Valor = String.Format("{0},{1}", partes[0], partes[1]);
                                 }
                                 else
                                 {
@@ -719,8 +718,7 @@ namespace FacturaElectronica
                                             partes[1] = partes[1].Substring(0, 2);
                                         }
                                     }
-                                    string userinput = String.Format("{0},{1}", partes[0], partes[1]);
-                                    Gasto.ValorConcepto = Convert.ToDecimal(userinput);
+                                    Gasto.ValorConcepto = Convert.ToDecimal(String.Format("{0},{1}", partes[0], partes[1]));
                                 }
                                 else
                                 {
@@ -769,8 +767,7 @@ namespace FacturaElectronica
                                 if (Factura.CondicionIVA.Trim().ToUpper() != "EXENTO" && Factura.TipoFactura.Letra != "B")
                                 {
                                     decimal IVA = 21;
-                                    decimal ConceptoValor = (decimal)Gasto.ValorConcepto;
-                                    gastoIVA.ValorConcepto = (decimal)Gasto.ValorConcepto + (decimal)((ConceptoValor * IVA) / 100);
+                                    gastoIVA.ValorConcepto = Gasto.ValorConcepto + (Gasto.ValorConcepto * IVA / 100);
                                 }
                                 // GastosGravados keeps the net amount; GastosGravadosConIVA and
                                 // TotalGravadoConIVA hold the amount after the optional 21%.
